@@ -58,10 +58,11 @@ public class MainPageTests
 	{
 		Type("Entry2", "2");
 		Click("Butt1");
-		Type("Entry1", Answer());
+		double x = Math.Round(Solve().x, 2);
+		Type("Entry1", x.ToString(CultureInfo.InvariantCulture));
 		Click("Butt2");
 
-		Assert.Equal($"x = {Math.Round(Solve().x, 2)}", Text("SolutionLabel"));
+		Assert.Equal($"x = {x}", Text("SolutionLabel"));
 		Assert.Equal(5, double.Parse(Text("Eink")));
 		Assert.True(Find<Button>("Butt1").IsEnabled);
 		Assert.False(Find<Button>("Butt2").IsEnabled);

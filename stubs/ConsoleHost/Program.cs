@@ -2,7 +2,7 @@
 // does, shows the page as text and takes "click NAME" and "type NAME TEXT" lines from standard input.
 
 var app = jafna1.MauiProgram.CreateMauiApp().Services.GetRequiredService<IApplication>();
-var page = (Page)((Window)app.CreateWindow(null)).Page!;
+var page = ((Window)app.CreateWindow(null)).Page!;
 
 void Show()
 {
