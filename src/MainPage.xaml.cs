@@ -54,7 +54,9 @@ public partial class MainPage : ContentPage
 		(values[2], values[3]) = Simplify(values[2], values[3]);
 		(values[4], values[5]) = Simplify(values[4], values[5]);
 
-		missingValueIndex = rnd.Next(0, 6);
+		// A hidden denominator has no solution when the two other fractions are equal, so draw again.
+		do missingValueIndex = rnd.Next(0, 6);
+		while ((missingValueIndex == 1 && values[2] * values[5] == values[4] * values[3]) || (missingValueIndex == 3 && values[0] * values[5] == values[4] * values[1]));
 
 		Num1.Text = missingValueIndex == 0 ? "x" : values[0].ToString();
 		Den1.Text = missingValueIndex == 1 ? "x" : values[1].ToString();
@@ -80,8 +82,7 @@ public partial class MainPage : ContentPage
 		double x = 0;
 
 		// Solves a/b + c/d = e/f for the hidden term from the other five values, so x can be
-		// negative or fractional. Cases 1 and 3 divide by zero when the two remaining fractions
-		// are equal, giving infinity.
+		// negative or fractional.
 		switch (missingValueIndex)
 		{
 			case 0: x = (E / F - C / D) * B; break;
@@ -95,8 +96,11 @@ public partial class MainPage : ContentPage
 		double solution = Math.Round(x, 2);
 
 		// read user inputs
-		utkoma = double.Parse(Entry1.Text, CultureInfo.InvariantCulture);
-		fjd = int.Parse(Entry2.Text);
+		if (!double.TryParse(Entry1.Text, CultureInfo.InvariantCulture, out utkoma) || !int.TryParse(Entry2.Text, out fjd) || fjd < 1)
+		{
+			SolutionLabel.Text = "Sláðu inn tölu sem svar og fjölda dæma, minnst 1.";
+			return;
+		}
 		l5.Text = "";
 
 		// Exact double comparison works only because both sides are rounded to two decimals, so a
@@ -117,9 +121,9 @@ public partial class MainPage : ContentPage
 		Butt2.IsEnabled = false;
 
 
-		// hitt counts generated problems, and reaching the set count leaves the generate button
-		// disabled.
-		if (hitt == fjd)
+		// hitt counts generated problems, and reaching or passing the set count leaves the generate
+		// button disabled.
+		if (hitt >= fjd)
 		{
 			Butt1.IsEnabled = false;
 		}

@@ -56,10 +56,18 @@ public class MainPageTests
 	[Fact]
 	public void CheckingARightAnswerShowsXAndTheGrade()
 	{
-		Type("Entry2", "2");
 		Click("Butt1");
 		double x = Math.Round(Solve().x, 2);
-		Type("Entry1", x.ToString(CultureInfo.InvariantCulture));
+		// An answer or a problem count that isn't a number, or a count below 1, leaves the problem open.
+		foreach (var (answer, count) in new[] { ("", "2"), (x.ToString(CultureInfo.InvariantCulture), "0") })
+		{
+			Type("Entry1", answer);
+			Type("Entry2", count);
+			Click("Butt2");
+			Assert.True(Find<Button>("Butt2").IsEnabled);
+			Assert.Equal("", Text("Eink"));
+		}
+		Type("Entry2", "2");
 		Click("Butt2");
 
 		Assert.Equal($"x = {x}", Text("SolutionLabel"));
@@ -73,10 +81,11 @@ public class MainPageTests
 	{
 		Type("Entry2", "1000");
 		var seen = new HashSet<int>();
-		for (int i = 0; i < 500 && seen.Count < 6; i++)
+		for (int i = 0; i < 500; i++)
 		{
 			Click("Butt1");
 			var (hidden, x) = Solve();
+			Assert.True(double.IsFinite(x));
 			for (int n = 0; n < 6; n += 2)
 				if (n != hidden / 2 * 2)
 					Assert.Equal(1, (int)BigInteger.GreatestCommonDivisor(int.Parse(Text(Terms[n])), int.Parse(Text(Terms[n + 1]))));
