@@ -47,7 +47,7 @@ public partial class MainPage : ContentPage
 		hitt += 1;
 
 		for (int i = 0; i < 6; i++)
-			values[i] = (i % 2 == 1) ? rnd.Next(1, 5) : rnd.Next(1, 5);
+			values[i] = rnd.Next(1, 5);
 
 		// Simplify the generated fractions
 		(values[0], values[1]) = Simplify(values[0], values[1]);
