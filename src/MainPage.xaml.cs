@@ -111,7 +111,7 @@ public partial class MainPage : ContentPage
 		}
 
 		// Grade out of 10, so 3 correct of 4 problems gives 7.5.
-		eink = Math.Round(((double)rettsv / (double)fjd) * 10, 2);
+		eink = Math.Round(((double)rettsv / fjd) * 10, 2);
 		l6.Text = "";
 		Eink.Text = Math.Round(eink, 2)+"";
 
